@@ -16,7 +16,7 @@ public class LeanTweenSequence{
        static void CreateNextMoveLocalX(GameObject go, float[] xs, float[] times){
                // Both arrays must hold at least one element, because element 0 is read without a
                // check.
-               LeanTween.moveLocalY(go, xs[0], times[0]).setOnComplete( ()=>{
+               LeanTween.moveLocalX(go, xs[0], times[0]).setOnComplete( ()=>{
                         var newXs = RemoveIndices(xs, 0);
                         var newTiems = RemoveIndices(times, 0);
                         // The chain stops when the remaining array is empty; each step copies the
@@ -36,7 +36,7 @@ public class LeanTweenSequence{
        }
        
        static void CreateNextMoveLocalY(GameObject go, float[] ys, float[] times){
-               LeanTween.moveLocalX(go, ys[0], times[0]).setOnComplete( ()=>{
+               LeanTween.moveLocalY(go, ys[0], times[0]).setOnComplete( ()=>{
                         var newYs = RemoveIndices(ys, 0);
                         var newTiems = RemoveIndices(times, 0);
                         if(newYs.Length > 0) CreateNextMoveLocalY(go, newYs, newTiems);
@@ -105,7 +105,7 @@ public class LeanTweenSequence{
        }
        
        static void CreateNextMove(GameObject go, Vector3[] vecs, float[] times){
-               LeanTween.moveLocal(go, vecs[0], times[0]).setOnComplete( ()=>{
+               LeanTween.move(go, vecs[0], times[0]).setOnComplete( ()=>{
                         var newVecs = RemoveIndices(vecs, 0);
                         var newTiems = RemoveIndices(times, 0);
                         if(newVecs.Length > 0) CreateNextMove(go, newVecs, newTiems);
