@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Player : MonoBehaviour {
+
+	public void Die () {
+		Destroy (gameObject);
+	}
+}
