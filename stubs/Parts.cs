@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine {
 	public class Renderer : Component {
@@ -116,14 +117,7 @@ namespace UnityEngine {
 		public Rect rect = new Rect (0, 0, 1, 1);
 
 		/// <summary>The first live camera.</summary>
-		public static Camera main {
-			get {
-				foreach (var go in Host.scene)
-					if (go.GetComponent<Camera> () != null)
-						return go.GetComponent<Camera> ();
-				return null;
-			}
-		}
+		public static Camera main { get { return Host.All<Camera> ().FirstOrDefault (); } }
 
 		/// <summary>z is the distance in front of the camera.</summary>
 		public Vector3 ScreenToWorldPoint (Vector3 position) {
