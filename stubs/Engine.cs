@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity itself): objects, components and transforms, enough for
-// the game's scripts to run in a scene that Host builds and steps.
+// the game's scripts to run in a scene that Host steps.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,7 @@
 // Small replacement for iTween (not the library itself): a shake and a fade, each run by an iTween
 // component on its target, as iTween itself works.
 using System;
+using System.Linq;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -15,8 +16,8 @@ public class iTween : MonoBehaviour {
 		var shake = Begin (target, time);
 		shake.amount = amount;
 		shake.origin = target.transform.position;
-		foreach (var other in target.transform.GetComponentsInChildren<iTween> ())
-			if (other.gameObject == target && other != shake && other.renderers == null)
+		foreach (var other in target.components.OfType<iTween> ())
+			if (other != shake && other.renderers == null)
 				shake.origin = other.origin;
 	}
 
