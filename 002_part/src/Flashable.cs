@@ -3,11 +3,14 @@ using UnityEngine;
 public class Flashable : MonoBehaviour {
 
   /// <summary>
-  /// Loaded once for the class and shared as the source for every Flashable.
+  /// Loaded once for the class, by the first Start (the engine refuses loading while it creates
+  /// the component), and shared as the source for every Flashable.
   /// </summary>
-  static Material flashableMaterial = Resources.Load("FlashableMaterial") as Material;
+  static Material flashableMaterial;
 
 	void Start () {
+    if (flashableMaterial == null)
+      flashableMaterial = Resources.Load("FlashableMaterial") as Material;
     // Accessing renderer.material gives each object its own instance, so flashing one doesn't
     // flash the others.
     renderer.material = flashableMaterial;
