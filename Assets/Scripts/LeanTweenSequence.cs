@@ -18,10 +18,10 @@ public class LeanTweenSequence{
                // check.
                LeanTween.moveLocalX(go, xs[0], times[0]).setOnComplete( ()=>{
                         var newXs = RemoveIndices(xs, 0);
-                        var newTiems = RemoveIndices(times, 0);
+                        var newTimes = RemoveIndices(times, 0);
                         // The chain stops when the remaining array is empty; each step copies the
                         // arrays minus their first element.
-                        if(newXs.Length > 0) CreateNextMoveLocalX(go, newXs, newTiems);
+                        if(newXs.Length > 0) CreateNextMoveLocalX(go, newXs, newTimes);
                });
        }
                
@@ -38,8 +38,8 @@ public class LeanTweenSequence{
        static void CreateNextMoveLocalY(GameObject go, float[] ys, float[] times){
                LeanTween.moveLocalY(go, ys[0], times[0]).setOnComplete( ()=>{
                         var newYs = RemoveIndices(ys, 0);
-                        var newTiems = RemoveIndices(times, 0);
-                        if(newYs.Length > 0) CreateNextMoveLocalY(go, newYs, newTiems);
+                        var newTimes = RemoveIndices(times, 0);
+                        if(newYs.Length > 0) CreateNextMoveLocalY(go, newYs, newTimes);
                });
        }
                
@@ -56,8 +56,8 @@ public class LeanTweenSequence{
        static void CreateNextMoveX(GameObject go, float[] xs, float[] times){
                LeanTween.moveX(go, xs[0], times[0]).setOnComplete( ()=>{
                         var newXs = RemoveIndices(xs, 0);
-                        var newTiems = RemoveIndices(times, 0);
-                        if(newXs.Length > 0) CreateNextMoveX(go, newXs, newTiems);
+                        var newTimes = RemoveIndices(times, 0);
+                        if(newXs.Length > 0) CreateNextMoveX(go, newXs, newTimes);
                });
        }
                
@@ -74,8 +74,8 @@ public class LeanTweenSequence{
        static void CreateNextMoveY(GameObject go, float[] ys, float[] times){
                LeanTween.moveY(go, ys[0], times[0]).setOnComplete( ()=>{
                         var newYs = RemoveIndices(ys, 0);
-                        var newTiems = RemoveIndices(times, 0);
-                        if(newYs.Length > 0) CreateNextMoveY(go, newYs, newTiems);
+                        var newTimes = RemoveIndices(times, 0);
+                        if(newYs.Length > 0) CreateNextMoveY(go, newYs, newTimes);
                });
        }
        //MoveLocal
@@ -90,8 +90,8 @@ public class LeanTweenSequence{
        static void CreateNextMoveLocal(GameObject go, Vector3[] vecs, float[] times){
                LeanTween.moveLocal(go, vecs[0], times[0]).setOnComplete( ()=>{
                         var newVecs = RemoveIndices(vecs, 0);
-                        var newTiems = RemoveIndices(times, 0);
-                        if(newVecs.Length > 0) CreateNextMoveLocal(go, newVecs, newTiems);
+                        var newTimes = RemoveIndices(times, 0);
+                        if(newVecs.Length > 0) CreateNextMoveLocal(go, newVecs, newTimes);
                });
        }
        //CreateNextMoveLocal
@@ -107,8 +107,8 @@ public class LeanTweenSequence{
        static void CreateNextMove(GameObject go, Vector3[] vecs, float[] times){
                LeanTween.move(go, vecs[0], times[0]).setOnComplete( ()=>{
                         var newVecs = RemoveIndices(vecs, 0);
-                        var newTiems = RemoveIndices(times, 0);
-                        if(newVecs.Length > 0) CreateNextMove(go, newVecs, newTiems);
+                        var newTimes = RemoveIndices(times, 0);
+                        if(newVecs.Length > 0) CreateNextMove(go, newVecs, newTimes);
                });
        }
        //CreateNextMove
