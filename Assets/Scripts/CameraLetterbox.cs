@@ -7,7 +7,7 @@ public class CameraLetterbox : MonoBehaviour {
         {
                 // Fits a 16:10 area into any window, with bars top and bottom or left and right.
                 float targetAspect = 16.0f / 10.0f;
-                float windowaspect = (float)Screen.width / (float)Screen.height;
+                float windowaspect = (float)Screen.width / Screen.height;
                 float scaleheight = windowaspect / targetAspect;
                 Camera camera = GetComponent<Camera>();
 

@@ -86,20 +86,20 @@ public static class GameObjectExtensions {
 
 
         public static Vector2 posLocal (this GameObject go) {
-                return (Vector2)go.transform.localPosition;
+                return go.transform.localPosition;
         }
 
         public static GameObject posLocal (this GameObject go, float x, float y) {
                 // Converting Vector2 to Vector3 sets z to 0, unlike pos, which keeps the current
                 // z.
-                go.transform.localPosition = (Vector3)new Vector2(x, y);
+                go.transform.localPosition = new Vector2(x, y);
                 return go;
         }
 
 
         // pos2
         public static Vector2 pos (this GameObject go) {
-                return (Vector2)go.transform.position;
+                return go.transform.position;
         }
 
         public static GameObject pos (this GameObject go, float x, float y) {
