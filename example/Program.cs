@@ -1,4 +1,4 @@
-// The start: does the host's part and no more. It builds in code the scene that the editor would
+// Example run, in the host's place: it builds in code the scene that the editor would
 // hold, runs the stand-in's frame loop at 60 frames a second, and takes host input from standard
 // input, one event a line: click X Y, key space, send OBJECT MESSAGE [NUMBER], wait SECONDS.
 using System;

@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job through the scripts as the host joins them: objects built in code, frames stepped by Host.
+/// Each script run as the host runs it: objects built in code, frames stepped by Host.
 /// </summary>
 public class JobTests {
 	const float Dt = 1 / 60f;
