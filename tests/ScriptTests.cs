@@ -10,10 +10,10 @@ using Xunit;
 /// <summary>
 /// Each script run as the host runs it: objects built in code, frames stepped by Host.
 /// </summary>
-public class JobTests {
+public class ScriptTests {
 	const float Dt = 1 / 60f;
 
-	public JobTests () {
+	public ScriptTests () {
 		Host.Clear ();
 		Screen.width = 1024;
 		Screen.height = 768;
